@@ -39,7 +39,7 @@ namespace UnityEngine
         public static bool GetKeyDown(string name) { return keyDown == name; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
-        public static bool GetMouseButton(int button) { return button == 0 && mouseDown; }
+        public static bool GetMouseButton(int button) { return button == 0 && touches.Length > 0 && !mouseUp; }
     }
 
     public static class Debug

@@ -1,0 +1,18 @@
+// The example's start: reads commands from standard input, one a line, and prints the screen after
+// each. Options: --save DIR (default ./save) holds PlayerPrefs.txt and Player.log.
+using System;
+using System.IO;
+
+public static class Program
+{
+    public static void Main(string[] args)
+    {
+        string save = "save";
+        for (int i = 0; i + 1 < args.Length; i++)
+            if (args[i] == "--save") save = args[i + 1];
+        Console.WriteLine(Shell.Boot(Path.GetFullPath(save)));
+        string line;
+        while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
+            if (line.Trim().Length > 0) Console.WriteLine(Shell.Run(line));
+    }
+}

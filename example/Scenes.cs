@@ -1,0 +1,257 @@
+// The scenes in build order, built as the engine's scene files would lay them out: the objects, their
+// behaviours, prefabs and numbers, and each scene's buttons (a name and what its onClick calls).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Scenes
+{
+    public const int BorderLayer = 8, BoxLayer = 9, Box2Layer = 10;
+
+    /// <summary>The loaded scene's buttons by name, with what a press calls.</summary>
+    public static readonly Dictionary<string, (Button button, Action press)> buttons = new Dictionary<string, (Button, Action)>();
+    static readonly Dictionary<string, GameObject> named = new Dictionary<string, GameObject>();
+    static readonly List<MonoBehaviour> made = new List<MonoBehaviour>();
+
+    public static void Register()
+    {
+        Host.RegisterScene("Splash", Splash);
+        Host.RegisterScene("MainMenu", () => NotBuilt("MainMenu"));
+        Host.RegisterScene("LevelSelect", () => NotBuilt("LevelSelect"));
+        Host.RegisterScene("Garage", () => NotBuilt("Garage"));
+        Host.RegisterScene("Empty", Begin);
+        Host.RegisterScene("MainGame", MainGame);
+    }
+
+    static void NotBuilt(string scene)
+    {
+        Begin();
+        Debug.Log("Scene " + scene + " is not built yet");
+        Named("notice").AddComponent<Text>().text = scene + " is not built yet";
+    }
+
+    static void Begin()
+    {
+        buttons.Clear();
+        named.Clear();
+        made.Clear();
+    }
+
+    /// <summary>The scene object of this name, made on first use.</summary>
+    static GameObject Named(string name)
+    {
+        if (!named.TryGetValue(name, out GameObject go)) named[name] = go = new GameObject(name);
+        return go;
+    }
+
+    static T Add<T>(string objectName) where T : Component
+    {
+        T c = Named(objectName).AddComponent<T>();
+        if (c is MonoBehaviour mb) made.Add(mb);
+        return c;
+    }
+
+    /// <summary>The object's component of this type, added if missing; a button comes with its image.</summary>
+    static Component Part(GameObject go, Type type)
+    {
+        Component found = go.GetComponentsInChildren<Component>().FirstOrDefault(c => c.gameObject == go && type.IsInstanceOfType(c));
+        if (found != null) return found;
+        if (type == typeof(Button)) go.AddComponent<Image>();
+        return go.AddComponent(type);
+    }
+
+    /// <summary>Fills each null public reference field of the scene's behaviours with the object named after the field.</summary>
+    static void Wire(params string[] skip)
+    {
+        foreach (MonoBehaviour mb in made)
+            foreach (FieldInfo f in mb.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+            {
+                if (f.GetValue(mb) != null || skip.Contains(f.Name)) continue;
+                if (f.FieldType == typeof(GameObject)) f.SetValue(mb, Named(f.Name));
+                else if (typeof(Component).IsAssignableFrom(f.FieldType)) f.SetValue(mb, Part(Named(f.Name), f.FieldType));
+            }
+    }
+
+    static void Under(string parent, params string[] children)
+    {
+        foreach (string child in children) Named(child).transform.SetParent(Named(parent).transform);
+    }
+
+    static void Off(params string[] names)
+    {
+        foreach (string name in names) Named(name).SetActive(false);
+    }
+
+    static void Label(string name, string text) { ((Text)Part(Named(name), typeof(Text))).text = text; }
+
+    /// <summary>A button of the scene: the object (a field's object, or one of the button's own name) and its press.</summary>
+    static void Press(string name, Action press, string objectName = null)
+    {
+        buttons[name] = ((Button)Part(Named(objectName ?? name), typeof(Button)), press);
+    }
+
+    static T[] Assets<T>(params string[] names) where T : UnityEngine.Object, new()
+    {
+        return names.Select(n => new T { name = n }).ToArray();
+    }
+
+    static GameObject Piece(string name, string tag, int layer, float size, bool trigger)
+    {
+        var go = new GameObject(name) { tag = tag, layer = layer };
+        go.AddComponent<SpriteRenderer>();
+        var box = go.AddComponent<BoxCollider2D>();
+        box.size = new Vector2(size, size);
+        box.isTrigger = trigger;
+        return go;
+    }
+
+    static GameObject Prefab(GameObject go)
+    {
+        Host.MakePrefab(go);
+        return go;
+    }
+
+    /// <summary>A box prefab: a kinematic body a little under one cell; each box's rays look for the other box's layer.</summary>
+    static GameObject Box(string name, string tag, bool oneMove, GameObject trail)
+    {
+        int layer = tag == "Box" ? BoxLayer : Box2Layer, other = tag == "Box" ? 1 << Box2Layer : 1 << BoxLayer;
+        GameObject go = Piece(name, tag, layer, 0.8f, false);
+        go.AddComponent<Rigidbody2D>().isKinematic = true;
+        var pip = new GameObject("BoxPip");
+        pip.AddComponent<SpriteRenderer>();
+        pip.transform.SetParent(go.transform);
+        if (oneMove)
+        {
+            var c = go.AddComponent<OneMoveBoxController>();
+            c.trailBox = trail; c.BoarderLayer = 1 << BorderLayer; c.BoxLayer = other; c.InvLayer = other;
+        }
+        else
+        {
+            // A step is a third of a cell: a wall ray of 0.55 stops the box centred on the last free cell.
+            var c = go.AddComponent<BoxController>();
+            c.trailBox = trail; c.BoarderLayer = 1 << BorderLayer; c.BoxLayer = other; c.InvLayer = other; c.raycastLength = 0.55f;
+        }
+        return Prefab(go);
+    }
+
+    static void Splash()
+    {
+        Begin();
+        var music = new GameObject("MainAudio");
+        music.AddComponent<MainAudioManager>();
+        music.AddComponent<AudioSource>().clip = new AudioClip { name = "Music" };
+        var container = music.AddComponent<LevelContainer>();
+        AssetBundle levels = AssetBundle.LoadFromFile(Path.Combine(AppContext.BaseDirectory, "Levels.txt"));
+        string[] names = levels.GetAllAssetNames();
+        container.boards = Track(levels, names.Where(n => n.StartsWith("Glide")).ToArray());
+        container.boards2 = Track(levels, names.Where(n => n.StartsWith("Tiled")).ToArray());
+        Add<SplashScreenManager>("Splash");
+        Add<SplashAudio>("Splash");
+        Add<AudioSource>("Splash").clip = new AudioClip { name = "Jingle" };
+        Wire();
+    }
+
+    static GameObject[] Track(AssetBundle levels, string[] boards)
+    {
+        return Enumerable.Range(0, 60).Select(i => (GameObject)levels.LoadAsset(boards[i % boards.Length])).ToArray();
+    }
+
+    static void MainGame()
+    {
+        Begin();
+        var trail = new GameObject("TrailBox") { layer = BorderLayer };
+        trail.AddComponent<BoxCollider2D>();
+        var trailChild = new GameObject("TrailBoxChild");
+        trailChild.AddComponent<SpriteRenderer>();
+        trailChild.transform.SetParent(trail.transform);
+        Prefab(trail);
+
+        var swipe = Add<SwipeScript>("Swipe");
+        typeof(SwipeScript).GetField("deadZoneSize", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(swipe, 50f);
+        var spawn = Add<BoardSpawn>("Board");
+        spawn.groundTile = Prefab(Piece("GroundTile", "Ground", 0, 1, true));
+        spawn.boarderTile = Piece("BoarderTile", "Untagged", BorderLayer, 1, false);
+        spawn.boarderTile.AddComponent<Boarder>();
+        Prefab(spawn.boarderTile);
+        spawn.blockadeTile = Prefab(Piece("BlockadeTile", "Blockade", BorderLayer, 1, false));
+        spawn.mainBox = Box("Box", "Box", false, trail);
+        spawn.mainBox2 = Box("Box2", "Box2", false, trail);
+        spawn.invertedBox = Box("InvertedBox", "Box2", false, trail);
+        spawn.noTrailBox = Box("NoTrailBox", "Box2", false, trail);
+        spawn.noTrailBoxInverted = Box("NoTrailBoxInverted", "Box2", false, trail);
+        spawn.oneMoveBox = Box("OneMoveBox", "Box", true, trail);
+        for (int i = 1; i <= 6; i++)
+            typeof(BoardSpawn).GetField("warp" + i).SetValue(spawn, Prefab(Piece("Warp" + i, "Warp" + i, 0, 0.5f, true)));
+
+        var ui = Add<UIManager>("UI");
+        Add<AudioSource>("UI");
+        ui.sounds = Assets<AudioClip>("ButtonSound", "MoveSound", "FinishSound", "WarpSound");
+        ui.faces = Assets<Sprite>("Face1", "Face2", "Face3");
+        ui.pauseMenu = Named("PauseMenu");
+        var game = Add<GameManager>("Game");
+        game.boxSkins = Assets<Sprite>("Skin1", "Skin2", "Skin3", "Skin4", "Skin5", "Skin6");
+        game.BoarderLayer = 1 << BorderLayer;
+        var skips = Add<LevelSkips>("LevelSkips");
+        var tutorial = Add<TutorialManager>("Tutorial");
+        Add<AdManager>("Ads");
+        var membership = Add<MembershipManager>("Membership");
+        Add<IAPManager>("IAP");
+        var share = Add<ShareGameWScreenshot>("Share");
+        share.subject = "Can you cover every tile?";
+        share.body = "I just cleared a level of this sliding puzzle.";
+        var sound = Add<AudioManager>("Sound");
+        var music = Add<AudioMusicManager>("Music");
+        GameObject camera = Named("Main Camera");
+        camera.tag = "MainCamera";
+        camera.transform.position = new Vector3(0, 0, -10);
+        Add<Camera>("Main Camera");
+        var fit = Add<ScalableCamera>("Main Camera");
+        fit.target_Wc_Width = 700;
+        fit.target_Wc_Height = 960;
+        Wire("currentBoard", "selectedBox", "selectedBox2", "currentTutPanel");
+
+        Under("finishCanvas", "finishBox");
+        Under("finishBox", "finishText", "finishPlayButton", "endGameButton", "shareButton", "Replay", "MainMenu", "LevelSelect", "Garage");
+        Under("pauseCanvas", "PauseMenu", "SkipsMenu");
+        Under("PauseMenu", "Resume", "PauseRestart", "Home");
+        Under("SkipsMenu", "skipsText", "skipsImage", "levelSkipsButton", "outOfLevelSkipsButton", "SkipsClose");
+        Under("shopCanvas", "shopBox");
+        Under("shopBox", "Buy", "Restore", "ShopClose", "thankYouBox");
+        Under("tutorialCanvas", "tutorialPanel", "tutorialPanel2", "tutorialPanel3", "tutorialPanel4", "tutorialPanel5", "tutorialPanelWC", "TutorialClose");
+        Label("tutorialPanel", "Swipe to slide the box. Cover every tile!");
+        Label("tutorialPanel2", "Blockades take their tile off the board.");
+        Label("tutorialPanel3", "Warps send the box to their partner, once.");
+        Label("tutorialPanel5", "Tiled: the box moves one tile a swipe.");
+        Label("tutorialPanelWC", "A new bonus puzzle every week.");
+        Off("finishCanvas", "pauseCanvas", "shopCanvas", "tutorialCanvas", "tutorialPanel", "tutorialPanel2", "tutorialPanel3",
+            "tutorialPanel4", "tutorialPanel5", "tutorialPanelWC", "noTouchCanvas", "endGameButton", "skipsImage", "thankYouBox", "eyeClosed");
+
+        GameObject pauseMenu = Named("PauseMenu"), skipsMenu = Named("SkipsMenu"), shopBox = Named("shopBox");
+        Press("Pause", () => ui.OnPausePress(pauseMenu), "pauseButton");
+        Press("Resume", () => { ui.OnPausePress(pauseMenu); ui.OnResumePress(); });
+        Press("PauseRestart", () => { ui.ButtonSoundPress(); ui.OnRestartPress(); });
+        Press("Home", () => { ui.ButtonSoundPress(); ui.OnBackPress(); });
+        Press("Restart", () => { ui.ButtonSoundPress(); ui.OnRestartPress(); }, "restartButton");
+        Press("Skip", () => ui.OnPausePress(skipsMenu), "levelSelectButton");
+        Press("UseSkip", () => skips.UseLevelSkip(skipsMenu), "levelSkipsButton");
+        Press("SkipAd", () => { ui.ButtonSoundPress(); AdManager.Instance.ShowRewardAd(); }, "outOfLevelSkipsButton");
+        Press("SkipsClose", () => ui.OnPausePress(skipsMenu));
+        Press("VIP", () => { ui.ButtonSoundPress(); membership.OnShopPressMG(shopBox); }, "vipButton");
+        Press("Buy", () => { ui.ButtonSoundPress(); membership.OnMembershipPress(); });
+        Press("Restore", () => { ui.ButtonSoundPress(); IAPManager.Instance.RestorePurchases(); });
+        Press("ShopClose", () => { ui.ButtonSoundPress(); membership.OnExitPressMG(shopBox); });
+        Press("Next", ui.OnNextLevelPress, "finishPlayButton");
+        Press("Replay", () => { ui.SameCurrentLevel(); ui.OnRestartPress(); });
+        Press("EndGame", () => ui.OnSceneSelectPress("MainMenu"), "endGameButton");
+        foreach (string scene in new[] { "MainMenu", "LevelSelect", "Garage" })
+            Press(scene, () => ui.OnSceneSelectPress(scene));
+        Press("Share", () => { ui.ButtonSoundPress(); share.OnSharePress(); }, "shareButton");
+        Press("Sound", () => { ui.ButtonSoundPress(); sound.Mute(); }, "soundMuteButton");
+        Press("Music", () => { ui.ButtonSoundPress(); music.MuteMusic(); }, "musicMuteButton");
+        Press("TutorialClose", tutorial.TutorialCloseButton);
+    }
+}
