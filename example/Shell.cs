@@ -111,7 +111,7 @@ public static class Shell
     {
         if (go.GetComponent<BoxController>() != null || go.GetComponent<OneMoveBoxController>() != null)
             return go.tag == "Box" ? '@' : '&';
-        if (go.name.StartsWith("Warp")) return go.name[4];
+        if (go.tag.StartsWith("Warp") && go.tag.Length == 5) return go.tag[4];
         switch (go.name)
         {
             case "TrailBox(Clone)": return 'o';

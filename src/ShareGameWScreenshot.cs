@@ -68,10 +68,10 @@ public class ShareGameWScreenshot : MonoBehaviour
         if (!Application.isEditor)
         {
             // This variable is used to Instantiate the Class for Intent Called intentClass
-            AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
+            intentClass = new AndroidJavaClass("android.content.Intent");
 
             // This variable is used to Instantiate the Object for Intent Called intentObject  and with ActionSend
-            AndroidJavaObject intentObject = new
+            intentObject = new
                    AndroidJavaObject("android.content.Intent");
             // setAction() Setter that updates the Intent action.
             intentObject.Call<AndroidJavaObject>("setAction",

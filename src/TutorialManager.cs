@@ -44,7 +44,7 @@ public class TutorialManager : MonoBehaviour
         CheckNeedTutorialGlide();
         CheckNeedTutorialTile();
         CheckNeedTutorialWC();
-
+        StartCoroutine(FingerCR());
     }
 
     void Update()

@@ -68,6 +68,9 @@ public class UIManager : MonoBehaviour
         audioSource = GetComponent<AudioSource>();
 
         SetLevelText();
+        SetFaceImage();
+        StartCoroutine(EyeBlink());
+        ShareTween();
     }
 
     public void SetLevelText()
