@@ -41,6 +41,9 @@ public static class Scenes
         made.Clear();
     }
 
+    /// <summary>The loaded scene's object of this name as its builder made it, active or not.</summary>
+    public static GameObject Find(string name) { return named.TryGetValue(name, out GameObject go) ? go : null; }
+
     /// <summary>The scene object of this name, made on first use.</summary>
     static GameObject Named(string name)
     {
@@ -172,6 +175,7 @@ public static class Scenes
 
         var swipe = Add<SwipeScript>("Swipe");
         typeof(SwipeScript).GetField("deadZoneSize", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(swipe, 50f);
+        Add<SwipeScriptTemp>("Swipe");
         var spawn = Add<BoardSpawn>("Board");
         spawn.groundTile = Prefab(Piece("GroundTile", "Ground", 0, 1, true));
         spawn.boarderTile = Piece("BoarderTile", "Untagged", BorderLayer, 1, false);
@@ -195,6 +199,7 @@ public static class Scenes
         var game = Add<GameManager>("Game");
         game.boxSkins = Assets<Sprite>("Skin1", "Skin2", "Skin3", "Skin4", "Skin5", "Skin6");
         game.BoarderLayer = 1 << BorderLayer;
+        game.levelSelectButton = (Button)Part(Named("mainLSButton"), typeof(Button));
         var skips = Add<LevelSkips>("LevelSkips");
         var tutorial = Add<TutorialManager>("Tutorial");
         Add<AdManager>("Ads");
@@ -217,18 +222,20 @@ public static class Scenes
         Under("finishCanvas", "finishBox");
         Under("finishBox", "finishText", "finishPlayButton", "endGameButton", "shareButton", "Replay", "MainMenu", "LevelSelect", "Garage");
         Under("pauseCanvas", "PauseMenu", "SkipsMenu");
-        Under("PauseMenu", "Resume", "PauseRestart", "Home");
+        Under("PauseMenu", "pauseText", "Resume", "PauseRestart", "Home");
         Under("SkipsMenu", "skipsText", "skipsImage", "levelSkipsButton", "outOfLevelSkipsButton", "SkipsClose");
         Under("shopCanvas", "shopBox");
         Under("shopBox", "Buy", "Restore", "ShopClose", "thankYouBox");
         Under("tutorialCanvas", "tutorialPanel", "tutorialPanel2", "tutorialPanel3", "tutorialPanel4", "tutorialPanel5", "tutorialPanelWC", "TutorialClose");
+        Label("pauseText", "Paused");
+        Label("shopBox", "VIP membership: no ads, unlimited skips, every theme and box.");
         Label("tutorialPanel", "Swipe to slide the box. Cover every tile!");
         Label("tutorialPanel2", "Blockades take their tile off the board.");
         Label("tutorialPanel3", "Warps send the box to their partner, once.");
         Label("tutorialPanel5", "Tiled: the box moves one tile a swipe.");
         Label("tutorialPanelWC", "A new bonus puzzle every week.");
         Off("finishCanvas", "pauseCanvas", "shopCanvas", "tutorialCanvas", "tutorialPanel", "tutorialPanel2", "tutorialPanel3",
-            "tutorialPanel4", "tutorialPanel5", "tutorialPanelWC", "noTouchCanvas", "endGameButton", "skipsImage", "thankYouBox", "eyeClosed");
+            "tutorialPanel4", "tutorialPanel5", "tutorialPanelWC", "noTouchCanvas", "PauseMenu", "SkipsMenu", "endGameButton", "skipsImage", "thankYouBox", "eyeClosed");
 
         GameObject pauseMenu = Named("PauseMenu"), skipsMenu = Named("SkipsMenu"), shopBox = Named("shopBox");
         Press("Pause", () => ui.OnPausePress(pauseMenu), "pauseButton");
@@ -236,7 +243,7 @@ public static class Scenes
         Press("PauseRestart", () => { ui.ButtonSoundPress(); ui.OnRestartPress(); });
         Press("Home", () => { ui.ButtonSoundPress(); ui.OnBackPress(); });
         Press("Restart", () => { ui.ButtonSoundPress(); ui.OnRestartPress(); }, "restartButton");
-        Press("Skip", () => ui.OnPausePress(skipsMenu), "levelSelectButton");
+        Press("Skip", () => ui.OnPausePress(skipsMenu), "mainLSButton");
         Press("UseSkip", () => skips.UseLevelSkip(skipsMenu), "levelSkipsButton");
         Press("SkipAd", () => { ui.ButtonSoundPress(); AdManager.Instance.ShowRewardAd(); }, "outOfLevelSkipsButton");
         Press("SkipsClose", () => ui.OnPausePress(skipsMenu));

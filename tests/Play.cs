@@ -18,6 +18,17 @@ public abstract class Play : IDisposable
         return Shell.Boot(save);
     }
 
+    /// <summary>Boots a save on this level as the furthest reached, and waits for the board.</summary>
+    protected string Level(int level, params (string key, int value)[] prefs)
+    {
+        var all = new System.Collections.Generic.List<(string, int)> { ("CurrentLevel", level), (level > 200 ? "LevelReached2" : "LevelReached", level) };
+        all.AddRange(prefs);
+        Boot(all.ToArray());
+        return Run("wait 5");
+    }
+
+    protected static GameObject Find(string name) { return Scenes.Find(name); }
+
     protected static string Run(params string[] commands)
     {
         string screen = null;

@@ -121,7 +121,8 @@ namespace UnityEngine
             return Raycast(origin, direction, float.PositiveInfinity, DefaultRaycastLayers);
         }
 
-        /// <summary>The nearest box within distance on the mask's layers; a box holding the origin is hit at 0.</summary>
+        /// <summary>The nearest box within distance on the mask's layers; a box holding the origin is hit at 0;
+        /// of equally near boxes, the one made last (drawn on top).</summary>
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {
             var best = new RaycastHit2D { distance = float.PositiveInfinity };
@@ -133,7 +134,7 @@ namespace UnityEngine
                 float enter = 0, exit = length == 0 ? 0 : distance;
                 if (!Slab(origin.x, length == 0 ? 0 : direction.x / length, lo.x, hi.x, ref enter, ref exit)) continue;
                 if (!Slab(origin.y, length == 0 ? 0 : direction.y / length, lo.y, hi.y, ref enter, ref exit)) continue;
-                if (enter < best.distance) best = new RaycastHit2D { collider = c, distance = enter };
+                if (enter <= best.distance) best = new RaycastHit2D { collider = c, distance = enter };
             }
             if (best.collider == null) best.distance = 0;
             return best;
