@@ -5,12 +5,16 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 
 public static class Scenes
 {
     public const int BorderLayer = 8, BoxLayer = 9, Box2Layer = 10;
+
+    /// <summary>Where the game's server stand-in serves the weekly challenge (stubs/weekly-challenge).</summary>
+    public static string server = "http://127.0.0.1:8765";
 
     /// <summary>The loaded scene's buttons by name, with what a press calls.</summary>
     public static readonly Dictionary<string, (Button button, Action press)> buttons = new Dictionary<string, (Button, Action)>();
@@ -20,7 +24,7 @@ public static class Scenes
     public static void Register()
     {
         Host.RegisterScene("Splash", Splash);
-        Host.RegisterScene("MainMenu", () => NotBuilt("MainMenu"));
+        Host.RegisterScene("MainMenu", MainMenu);
         Host.RegisterScene("LevelSelect", () => NotBuilt("LevelSelect"));
         Host.RegisterScene("Garage", () => NotBuilt("Garage"));
         Host.RegisterScene("Empty", Begin);
@@ -163,15 +167,85 @@ public static class Scenes
         return Enumerable.Range(0, 60).Select(i => (GameObject)levels.LoadAsset(boards[i % boards.Length])).ToArray();
     }
 
-    static void MainGame()
+    static GameObject Trail()
     {
-        Begin();
         var trail = new GameObject("TrailBox") { layer = BorderLayer };
         trail.AddComponent<BoxCollider2D>();
         var trailChild = new GameObject("TrailBoxChild");
         trailChild.AddComponent<SpriteRenderer>();
         trailChild.transform.SetParent(trail.transform);
-        Prefab(trail);
+        return Prefab(trail);
+    }
+
+    static Color[] Colours(params string[] hex)
+    {
+        return hex.Select(h => new Color(Convert.ToInt32(h.Substring(0, 2), 16) / 255f, Convert.ToInt32(h.Substring(2, 2), 16) / 255f,
+            Convert.ToInt32(h.Substring(4, 2), 16) / 255f)).ToArray();
+    }
+
+    /// <summary>Colours one object from the stored theme: the six camera colours and the six tile colours.</summary>
+    static void Themed(GameObject go)
+    {
+        var theme = go.AddComponent<ThemeChange>();
+        theme.cameraColours = Colours("F2EDE4", "1E2A38", "E8F4EA", "3B1F2B", "FFF4D6", "101010");
+        theme.blockadeColours = Colours("5A6472", "E0A458", "3E7C59", "D96C75", "C08A2E", "7FD1FF");
+    }
+
+    static void MainMenu()
+    {
+        Begin();
+        var menu = Add<MainMenuManager>("Menu");
+        var loader = Add<AssetLoader>("AssetLoader");
+        loader.versionURL = server + "/version.txt";
+        loader.puzzleURL = server + "/WeeklyChallenge";
+        var sound = Add<AudioManager>("Sound");
+        var music = Add<AudioMusicManager>("Music");
+        var social = Add<SocialManager>("Social");
+        var mail = Add<SendMail>("Mail");
+        var share = Add<ShareGame>("ShareGame");
+        share.subject = "A sliding puzzle for you";
+        share.body = "Slide the box, cover every tile.";
+        Add<OneSignalManager>("Push");
+        Add<SpinnerController>("SpinnerController");
+        Piece("Spinner", "Spinner", 0, 1, false).transform.position = new Vector3(-2, 3, 0);
+        Add<Rotate>("Decoration").rotateSpeed = 0.5f;
+        for (int x = -2; x <= 1; x++)
+            Piece("GroundTile", "Ground", 0, 1, true).transform.position = new Vector3(x, -2, 0);
+        GameObject box = Piece("MenuBox", "Box", BoxLayer, 0.8f, false);
+        box.AddComponent<Rigidbody2D>().isKinematic = true;
+        box.transform.position = new Vector3(-2, -2, 0);
+        box.AddComponent<MMAnimation>().trailBox = Trail();
+        box.transform.DOMove(new Vector3(1, -2, 0), 3);
+        GameObject camera = Named("Main Camera");
+        camera.tag = "MainCamera";
+        camera.transform.position = new Vector3(0, 0, -10);
+        Add<Camera>("Main Camera");
+        Add<ScalableCameraMM>("Main Camera");
+        Themed(camera);
+        Wire();
+        Label("networkText", "");
+        Under("networkBox", "networkText", "NetworkOK");
+        Off("networkBox");
+
+        Press("Play", () => menu.OnButtonPress("MainGame"));
+        Press("Levels", () => menu.OnButtonPress("LevelSelect"));
+        Press("Garage", () => menu.OnButtonPress("Garage"));
+        Press("Bonus", loader.DownloadAssetPress, "wCButton");
+        Press("NetworkOK", () => menu.networkBox.SetActive(false));
+        Press("Sound", sound.Mute, "soundMuteButton");
+        Press("Music", music.MuteMusic, "musicMuteButton");
+        Press("Twitter", social.OnTwitterPress);
+        Press("Facebook", social.OnFacebookPress);
+        Press("Rate", social.OnRatePress);
+        Press("MusicLink", social.OnMusicLinkPress);
+        Press("Email", mail.EmailUs);
+        Press("Share", share.ShareText);
+    }
+
+    static void MainGame()
+    {
+        Begin();
+        GameObject trail = Trail();
 
         var swipe = Add<SwipeScript>("Swipe");
         typeof(SwipeScript).GetField("deadZoneSize", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(swipe, 50f);

@@ -109,16 +109,10 @@ public static class Shell
 
     static char Cell(GameObject go)
     {
-        if (go.GetComponent<BoxController>() != null || go.GetComponent<OneMoveBoxController>() != null)
-            return go.tag == "Box" ? '@' : '&';
+        if (go.GetComponent<Rigidbody2D>() != null) return go.tag == "Box" ? '@' : '&';
         if (go.tag.StartsWith("Warp") && go.tag.Length == 5) return go.tag[4];
-        switch (go.name)
-        {
-            case "TrailBox(Clone)": return 'o';
-            case "BlockadeTile(Clone)": return 'X';
-            case "GroundTile(Clone)": return '.';
-            case "BoarderTile(Clone)": return '#';
-            default: return ' ';
-        }
+        foreach (var (prefix, cell) in new[] { ("TrailBox", 'o'), ("BlockadeTile", 'X'), ("GroundTile", '.'), ("BoarderTile", '#') })
+            if (go.name.StartsWith(prefix)) return cell;
+        return ' ';
     }
 }

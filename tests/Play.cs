@@ -10,6 +10,12 @@ public abstract class Play : IDisposable
 {
     protected readonly string save = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
+    /// <summary>Menus point at a server that is not running unless a test starts one.</summary>
+    protected Play()
+    {
+        using (var stopped = new Server()) Scenes.server = stopped.url;
+    }
+
     /// <summary>Boots a fresh save, with these prefs set first.</summary>
     protected string Boot(params (string key, int value)[] prefs)
     {
