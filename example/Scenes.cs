@@ -25,17 +25,10 @@ public static class Scenes
     {
         Host.RegisterScene("Splash", Splash);
         Host.RegisterScene("MainMenu", MainMenu);
-        Host.RegisterScene("LevelSelect", () => NotBuilt("LevelSelect"));
-        Host.RegisterScene("Garage", () => NotBuilt("Garage"));
+        Host.RegisterScene("LevelSelect", LevelSelect);
+        Host.RegisterScene("Garage", Garage);
         Host.RegisterScene("Empty", Begin);
         Host.RegisterScene("MainGame", MainGame);
-    }
-
-    static void NotBuilt(string scene)
-    {
-        Begin();
-        Debug.Log("Scene " + scene + " is not built yet");
-        Named("notice").AddComponent<Text>().text = scene + " is not built yet";
     }
 
     static void Begin()
@@ -183,12 +176,16 @@ public static class Scenes
             Convert.ToInt32(h.Substring(4, 2), 16) / 255f)).ToArray();
     }
 
-    /// <summary>Colours one object from the stored theme: the six camera colours and the six tile colours.</summary>
+    /// <summary>The six themes' camera colours and tile colours.</summary>
+    public static readonly Color[] cameraColours = Colours("F2EDE4", "1E2A38", "E8F4EA", "3B1F2B", "FFF4D6", "101010"),
+        blockadeColours = Colours("5A6472", "E0A458", "3E7C59", "D96C75", "C08A2E", "7FD1FF");
+
+    /// <summary>Colours one object from the stored theme.</summary>
     static void Themed(GameObject go)
     {
         var theme = go.AddComponent<ThemeChange>();
-        theme.cameraColours = Colours("F2EDE4", "1E2A38", "E8F4EA", "3B1F2B", "FFF4D6", "101010");
-        theme.blockadeColours = Colours("5A6472", "E0A458", "3E7C59", "D96C75", "C08A2E", "7FD1FF");
+        theme.cameraColours = cameraColours;
+        theme.blockadeColours = blockadeColours;
     }
 
     static void MainMenu()
@@ -242,6 +239,101 @@ public static class Scenes
         Press("Share", share.ShareText);
     }
 
+    /// <summary>A button made for an array, named as the script expects, with its child objects.</summary>
+    static Button Child(string name, Transform parent, params string[] children)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent);
+        foreach (string child in children) new GameObject(child).transform.SetParent(go.transform);
+        return (Button)Part(go, typeof(Button));
+    }
+
+    static GameObject[] Titles(params string[] texts)
+    {
+        return texts.Select(t => { var go = new GameObject("title"); go.AddComponent<Text>().text = t; return go; }).ToArray();
+    }
+
+    static void LevelSelect()
+    {
+        Begin();
+        var select = Add<LevelSelectScript>("LevelSelect");
+        Add<AudioSource>("LevelSelect");
+        Add<LSSwipeController>("LevelSelect");
+        select.sounds = Assets<AudioClip>("SwapSound", "PlaySound");
+        select.sectionTitles = Titles("Glide", "Tiled");
+        select.extras = Titles("Pick a level");
+        select.levelButtons = new Button[60];
+        select.level2Buttons = new Button[60];
+        for (int i = 0; i < 60; i++) select.levelButtons[i] = LevelButton(select, "G" + (i + 1), "world1", i + 1);
+        for (int i = 0; i < 60; i++) select.level2Buttons[i] = LevelButton(select, "T" + (i + 1), "world2", 201 + i);
+        Label("titleText", "Gametype:\nGlide");
+        Wire();
+        Off("noTouchCanvas");
+        Press("GameType", () => select.ChangeGameType(1));
+        Press("Back", select.OnBackPress);
+    }
+
+    static Button LevelButton(LevelSelectScript select, string name, string world, int level)
+    {
+        Button button = Child(name, Named(world).transform, "Text", "LockedImage");
+        button.transform.FindChild("Text").gameObject.AddComponent<Text>().text = (level % 200).ToString();
+        button.transform.FindChild("LockedImage").gameObject.SetActive(false);
+        buttons[name] = (button, () => select.LevelSelect(level));
+        return button;
+    }
+
+    static void Garage()
+    {
+        Begin();
+        var garage = Add<GarageManager>("Garage");
+        var themes = Add<ThemeParent>("Garage");
+        Add<AudioSource>("Garage");
+        garage.sounds = Assets<AudioClip>("SwapSound", "SelectSound");
+        garage.sectionTitles = Titles("Themes", "Skins");
+        var membership = Add<MembershipManager>("Membership");
+        Add<IAPManager>("IAP");
+        GameObject camera = Named("Main Camera");
+        camera.tag = "MainCamera";
+        Add<Camera>("Main Camera");
+        var themed = new List<GameObject> { camera };
+        foreach (string tag in new[] { "Blockade", "UIButton", "UIImage", "UIText" })
+        {
+            var go = new GameObject("Sample" + tag) { tag = tag };
+            if (tag == "Blockade") go.AddComponent<SpriteRenderer>();
+            else if (tag == "UIText") go.AddComponent<Text>();
+            else go.AddComponent<Image>();
+            themed.Add(go);
+        }
+        themes.objectsToChangeTheme = themed.ToArray();
+        themes.cameraColours = cameraColours;
+        themes.blockadeColours = blockadeColours;
+
+        garage.themeButtons = Enumerable.Range(0, 6).Select(i => Child(i.ToString(), Named("themePanel").transform, "LockedButton", "BoarderImage")).ToArray();
+        garage.boxButtons = Enumerable.Range(1, 6).Select(i => Child(i.ToString(), Named("boxPanel").transform, "LockedButton", "BoarderImage")).ToArray();
+        Label("titleText", "Themes");
+        Wire();
+        Under("shopCanvas", "shopBox");
+        Under("shopBox", "Buy", "ShopClose", "thankYouBox");
+        Label("shopBox", "VIP membership: every theme and box, no ads, unlimited skips.");
+        Off("shopCanvas", "noTouchCanvas", "thankYouBox");
+
+        GameObject shopBox = Named("shopBox");
+        for (int i = 0; i < 6; i++)
+        {
+            int theme = i, box = i + 1;
+            buttons["Theme" + theme] = (garage.themeButtons[i], () => garage.OnChangeThemePress(theme));
+            buttons["Box" + box] = (garage.boxButtons[i], () => garage.OnChangeBoxPress(box));
+            buttons["ThemeLock" + theme] = ((Button)Part(garage.themeButtons[i].transform.FindChild("LockedButton").gameObject, typeof(Button)), garage.OnLockedButtonPress);
+            buttons["BoxLock" + box] = ((Button)Part(garage.boxButtons[i].transform.FindChild("LockedButton").gameObject, typeof(Button)), garage.OnLockedButtonPress);
+        }
+        Press("Swap", garage.OnSwapGaragePanelPress);
+        Press("Back", () => garage.OnButtonPress("MainMenu"));
+        Press("Play", () => garage.OnButtonPress("MainGame"));
+        Press("Shop", () => membership.OnShopPress(shopBox), "shopButton");
+        Press("Buy", membership.OnMembershipPress);
+        Press("ShopClose", () => membership.OnExitPress(shopBox));
+    }
+
     static void MainGame()
     {
         Begin();
@@ -255,7 +347,9 @@ public static class Scenes
         spawn.boarderTile = Piece("BoarderTile", "Untagged", BorderLayer, 1, false);
         spawn.boarderTile.AddComponent<Boarder>();
         Prefab(spawn.boarderTile);
-        spawn.blockadeTile = Prefab(Piece("BlockadeTile", "Blockade", BorderLayer, 1, false));
+        spawn.blockadeTile = Piece("BlockadeTile", "Blockade", BorderLayer, 1, false);
+        Themed(spawn.blockadeTile);
+        Prefab(spawn.blockadeTile);
         spawn.mainBox = Box("Box", "Box", false, trail);
         spawn.mainBox2 = Box("Box2", "Box2", false, trail);
         spawn.invertedBox = Box("InvertedBox", "Box2", false, trail);
@@ -291,6 +385,7 @@ public static class Scenes
         var fit = Add<ScalableCamera>("Main Camera");
         fit.target_Wc_Width = 700;
         fit.target_Wc_Height = 960;
+        Themed(camera);
         Wire("currentBoard", "selectedBox", "selectedBox2", "currentTutPanel");
 
         Under("finishCanvas", "finishBox");

@@ -87,15 +87,21 @@ public static class Shell
     {
         var screen = new StringBuilder("== " + SceneManager.GetActiveScene().name + " ==\n");
         var cells = new Dictionary<(int x, int y), char>();
+        string last = null;
         foreach (GameObject go in Host.SceneObjects())
         {
+            // Texts of one name in a row (the level buttons' numbers) share a line.
             if (go.GetComponent<Text>() is Text text && text.text.Length > 0)
-                screen.Append(go.name + ": " + text.text.Replace("\n", " / ") + "\n");
+            {
+                screen.Append(go.name == last ? " " : (last == null ? "" : "\n") + go.name + ": ").Append(text.text.Replace("\n", " / "));
+                last = go.name;
+            }
             char cell = Cell(go);
             if (cell == ' ') continue;
             var key = ((int)Math.Round(go.transform.position.x), (int)Math.Round(go.transform.position.y));
             if (!cells.TryGetValue(key, out char old) || Cells.IndexOf(cell) > Cells.IndexOf(old)) cells[key] = cell;
         }
+        if (last != null) screen.Append('\n');
         if (cells.Count == 0) return screen.ToString();
         int left = cells.Keys.Min(k => k.x), right = cells.Keys.Max(k => k.x);
         for (int y = cells.Keys.Max(k => k.y); y >= cells.Keys.Min(k => k.y); y--)

@@ -72,6 +72,7 @@ public class GarageManager : MonoBehaviour {
 
 		SelectBoxButton ();
 		SelectThemeButton ();
+		canSound = true;
 		ShopTween ();
 
 		foreach (Button button in themeButtons) {
