@@ -207,6 +207,7 @@ public class MainGameTests : Play
     {
         Boot();
         Assert.Contains("VIP membership", Run("wait 5", "click VIP"));
+        Assert.Equal("ButtonSound", UIManager.Instance.GetComponent<AudioSource>().clip.name);
         Run("click Buy");
         Assert.Contains("PurchaseFailureReason: PaymentDeclined", Log());
         Assert.Equal(0, Pref("Membership"));

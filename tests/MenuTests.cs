@@ -63,16 +63,26 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void BonusPuzzleFailsPoliteAndFallsBackOnTheCache()
+    public void BonusPuzzleWithTheServerDownSaysTheDownloadFailed()
     {
         Menu();
         Assert.Contains("networkText: DOWNLOAD FAILED: /  / PLEASE CHECK BACK LATER", Run("click Bonus"));
         Assert.True(Find("wCButton").GetComponent<Button>().interactable);
         Assert.DoesNotContain("networkText", Run("click NetworkOK"));
+    }
 
+    [Fact]
+    public void BonusPuzzleOfflineBeforeAnyDownloadCannotConnect()
+    {
+        Menu();
         Host.internetReachability = NetworkReachability.NotReachable;
         Assert.Contains("networkText: CAN'T CONNECT", Run("click Bonus"));
+        Assert.True(Find("wCButton").GetComponent<Button>().interactable);
+    }
 
+    [Fact]
+    public void BonusPuzzleOfflineAfterADownloadOpensFromTheCache()
+    {
         using (var server = new Server())
         {
             Scenes.server = server.url;

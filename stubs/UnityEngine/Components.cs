@@ -40,9 +40,8 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1;
         public bool ignoreListenerVolume;
-        public bool isPlaying { get; private set; }
 
-        public void Play() { isPlaying = clip != null; }
+        public void Play() { }
     }
 
     public static class AudioListener
@@ -73,9 +72,8 @@ namespace UnityEngine
     public class BoxCollider2D : Collider2D
     {
         public Vector2 size = new Vector2(1, 1);
-        public Vector2 offset;
 
-        internal Vector2 Centre { get { Vector3 s = transform.lossyScale; return (Vector2)transform.position + new Vector2(offset.x * s.x, offset.y * s.y); } }
+        internal Vector2 Centre { get { return transform.position; } }
         internal Vector2 Half { get { Vector3 s = transform.lossyScale; return new Vector2(Math.Abs(size.x * s.x) / 2, Math.Abs(size.y * s.y) / 2); } }
 
         internal bool Overlaps(BoxCollider2D other)

@@ -23,7 +23,6 @@ namespace UnityEngine
 
         public string error { get; private set; }
         public string text { get { return data == null ? "" : Encoding.UTF8.GetString(data); } }
-        public byte[] bytes { get { return data; } }
         public AssetBundle assetBundle { get { return error == null ? AssetBundle.Parse(text) : null; } }
 
         /// <summary>The request finishes before the constructor returns; the yield then waits one frame.</summary>

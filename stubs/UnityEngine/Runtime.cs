@@ -161,7 +161,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
     }
 
     /// <summary>Loads take effect at the end of the frame.</summary>
