@@ -22,7 +22,7 @@ namespace UnityEngine.UI
 
     public class Selectable : MonoBehaviour
     {
-        public enum Transition { None, ColorTint, SpriteSwap, Animation }
+        public enum Transition { None, ColorTint }
 
         public bool interactable = true;
         public Transition transition = Transition.ColorTint;
