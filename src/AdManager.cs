@@ -27,7 +27,7 @@ public class AdManager : MonoBehaviour
     /// </summary>
     public void ShowRewardAd()
     {
-        if(Advertisement.IsReady())
+        if(Advertisement.IsReady("rewardedVideo"))
         {
             ShowOptions options = new ShowOptions {resultCallback = HandleAdResult };
             Advertisement.Show("rewardedVideo" , options);

@@ -73,13 +73,13 @@ public class AssetLoader : MonoBehaviour
         using (WWW www = new WWW(versionURL))
         {
             yield return www;
-            if (www.error != null)
+            int temp;
+            if (www.error != null || !Int32.TryParse(www.text, out temp))
             {
                 Debug.Log("Not Found");
                 yield break;
             }
             Debug.Log("Found");
-            int temp = Int32.Parse(www.text);
             version = temp;
             // Leaves CurrentWCVersion unchanged, so a later press still sees the mismatch and
             // downloads the new board.
@@ -94,7 +94,8 @@ public class AssetLoader : MonoBehaviour
         using (WWW www = new WWW(versionURL))
         {
             yield return www;
-            if (www.error != null)
+            int temp;
+            if (www.error != null || !Int32.TryParse(www.text, out temp))
             {
                 MainMenuManager.Instance.wCButton.GetComponent<Button>().transition = Selectable.Transition.ColorTint;
                 MainMenuManager.Instance.wCButton.GetComponent<Button>().interactable = true;
@@ -105,7 +106,6 @@ public class AssetLoader : MonoBehaviour
                 yield break;
             } 
             Debug.Log("Found");
-            int temp = Int32.Parse(www.text);
             version = temp;
             // A matching version reuses the board already in memory. A new version is stored
             // first, and DownloadAsset(true) then skips the in-memory board check.

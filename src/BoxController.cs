@@ -192,6 +192,7 @@ public class BoxController : MonoBehaviour {
 					swipeScript.upSwipe2 = false;
 				}
 				isUp = false;
+				isBoxUp = false;
 			}
 			//This is for Moving
 			else {
@@ -234,6 +235,7 @@ public class BoxController : MonoBehaviour {
 				}
 				Debug.Log ("Blockade2");
 				isUp = false;
+				isBoxUp = false;
 			}
 			//This is for Moving
 			else {
@@ -306,6 +308,7 @@ public class BoxController : MonoBehaviour {
 				}
 				Debug.Log ("Blockade2");
 				isLeft = false;
+				isBoxLeft = false;
 			}
 			//This is for Moving
 			else {
@@ -415,6 +418,7 @@ public class BoxController : MonoBehaviour {
 					swipeScript.leftSwipe2 = false;
 				}
 				isLeft = false;
+				isBoxLeft = false;
 			}
 			//This is for Moving
 			else {

@@ -55,6 +55,7 @@ public class ShareGameWScreenshot : MonoBehaviour
 
         // This function is used to Encode the Texture
         byte[] data = texture.EncodeToPNG();
+        Destroy(texture);
 
         // This path gives you the save location to where the screenshot image should be saved and the name of the Image
         string destination =
@@ -88,8 +89,7 @@ public class ShareGameWScreenshot : MonoBehaviour
                    intentClass.GetStatic<string>("EXTRA_SUBJECT"), subject);
             intentObject.Call<AndroidJavaObject>("putExtra",
                    intentClass.GetStatic<string>("EXTRA_TEXT"), body);
-            // The MIME type says JPEG although the file is encoded as PNG.
-            intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+            intentObject.Call<AndroidJavaObject>("setType", "image/png");
 
             AndroidJavaClass unity = new
                    AndroidJavaClass("com.unity3d.player.UnityPlayer");

@@ -19,6 +19,8 @@ namespace UnityEngine.Advertisements
     {
         public static bool IsReady() { return true; }
 
+        public static bool IsReady(string placementId) { return true; }
+
         public static void Show(string placementId) { Show(placementId, null); }
 
         public static void Show(string placementId, ShowOptions options)
