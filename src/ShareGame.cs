@@ -8,10 +8,8 @@ public class ShareGame : MonoBehaviour
     public string body = "eg. body text";
     public void ShareText()
     {
-        //Step 1
         AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
 
-        //Step 2
         AndroidJavaObject intentObject = new
        AndroidJavaObject("android.content.Intent");
         // Calls to setType and putExtra return the intent itself, which is why they are called
@@ -26,14 +24,12 @@ intentClass.GetStatic<string>("ACTION_SEND"));
         intentObject.Call<AndroidJavaObject>("putExtra",
        intentClass.GetStatic<string>("EXTRA_TEXT"), body);
 
-        //Step 5
         AndroidJavaClass unity = new
        AndroidJavaClass("com.unity3d.player.UnityPlayer");
         // Android needs an Activity context to start the chooser, so the one Unity is running in
         // is used.
         AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
 
-        //Step 6
         AndroidJavaObject jChooser =
         intentClass.CallStatic<AndroidJavaObject>("createChooser",
         intentObject, "Share Brain Blocks!");
