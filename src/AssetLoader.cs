@@ -172,8 +172,7 @@ public class AssetLoader : MonoBehaviour
             yield break;
         }
         // Creating Object
-        GameObject New_Object = Instantiate(bundle.LoadAsset(AssetName + version.ToString()), Vector3.zero, Quaternion.identity) as GameObject;
-        LevelContainer.Instance.currentWeeklyChallengeBoard = New_Object;
+        LevelContainer.Instance.currentWeeklyChallengeBoard = Instantiate(bundle.LoadAsset(AssetName + version.ToString()), Vector3.zero, Quaternion.identity) as GameObject;
         DontDestroyOnLoad(LevelContainer.Instance.currentWeeklyChallengeBoard);
         PlayerPrefs.SetInt("WCLevel", 4444);
         MainMenuManager.Instance.OnButtonPress("WC");
