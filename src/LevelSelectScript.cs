@@ -114,7 +114,7 @@ public class LevelSelectScript : MonoBehaviour {
 			if(PlayerPrefs.GetInt((i + 1).ToString(),0) == 1)
 			{
 				Debug.Log("Got Here" + i);
-				Color32 boarder = (Color32)levelButtons[i].GetComponent<Image>().color;
+				Color32 boarder = levelButtons[i].GetComponent<Image>().color;
 				boarder.a = 175;
 				levelButtons[i].GetComponent<Image>().color = boarder;
 			}
@@ -138,7 +138,7 @@ public class LevelSelectScript : MonoBehaviour {
 			{
 				Debug.Log("Got Here" + i);
 				Debug.Log("Got Here" + i);
-				Color32 boarder = (Color32)level2Buttons[i].GetComponent<Image>().color;
+				Color32 boarder = level2Buttons[i].GetComponent<Image>().color;
 				boarder.a = 175;
 				level2Buttons[i].GetComponent<Image>().color = boarder;
 			}

@@ -24,7 +24,7 @@ public class MMAnimation : MonoBehaviour {
 		if(other.gameObject.tag == "Ground" && canSpawnTrail)
 		{
 			Debug.Log(":)");
-			GameObject currentTrailBox = Instantiate(trailBox,other.gameObject.transform.position, Quaternion.identity) as GameObject;
+			GameObject currentTrailBox = Instantiate(trailBox,other.gameObject.transform.position, Quaternion.identity);
 			currentTrailBox.transform.FindChild("TrailBoxChild").transform.DOScale(0.1f, 0.4f).From();
 			StartCoroutine(TrailDestroy(currentTrailBox));
 		}
